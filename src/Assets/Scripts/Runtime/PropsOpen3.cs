@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PropsOpen3 : PropOpenBase
+{
+    public bool isCountDown;
+    void Start()
+    {
+        AddTags("TRANSPORT_OPEN3");
+    }
+}
