@@ -69,7 +69,7 @@ public static class Host
         return said + Screen();
     }
 
-    public static void Frame()
+    static void Frame()
     {
         contacts.RemoveAll(c => !c.who.activeInHierarchy || !c.with || !c.with.enabled || !c.with.gameObject.activeInHierarchy);
         foreach (var contact in contacts.ToArray()) Deliver(contact, "Stay");

@@ -214,10 +214,7 @@ public static class Scenes
         return canvas.transform;
     }
 
-    static Text MakeText(string name, Transform parent)
-    {
-        return Make(name, parent).AddComponent<Text>();
-    }
+    static Text MakeText(string name, Transform parent) => Make(name, parent).AddComponent<Text>();
 
     static Button MakeButton(string name, Transform parent, params UnityAction[] onClick)
     {
