@@ -100,11 +100,13 @@ namespace UnityEngine
 
         internal static void Disable(GameObject go)
         {
-            foreach (var behaviour in go.components.OfType<MonoBehaviour>().ToArray())
-            {
-                behaviour.routines.Clear();
-                if (behaviour.awoken && behaviour.enabled) Call(behaviour, "OnDisable");
-            }
+            foreach (var behaviour in go.components.OfType<MonoBehaviour>().ToArray()) Disable(behaviour);
+        }
+
+        static void Disable(MonoBehaviour behaviour)
+        {
+            behaviour.routines.Clear();
+            if (behaviour.awoken && behaviour.enabled) Call(behaviour, "OnDisable");
         }
 
         internal static void Destroy(Object obj)
@@ -124,7 +126,7 @@ namespace UnityEngine
             }
             if (obj is MonoBehaviour behaviour)
             {
-                if (behaviour.gameObject.activeInHierarchy) Disable(behaviour.gameObject);
+                if (behaviour.gameObject.activeInHierarchy) Disable(behaviour);
                 behaviours.Remove(behaviour);
             }
             if (obj is Component component) component.gameObject.components.Remove(component);
