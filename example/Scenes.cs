@@ -68,7 +68,7 @@ public static class Scenes
         main.LifeShop = MakeLifeShop(canvas);
 
         var select = Make("LevelSelect", canvas).AddComponent<PopLevelSlect>();
-        select.StarSprites = new[] { Blank<Sprite>("1star"), Blank<Sprite>("2stars"), Blank<Sprite>("3stars") };
+        select.StarSprites = StarSprites();
         select.leftBtn = MakeButton("Left", select.transform, select.OnClickLeft);
         select.rightBtn = MakeButton("Right", select.transform, select.OnClickRight);
         MakeButton("Close", select.transform, select.popHide);
@@ -156,7 +156,7 @@ public static class Scenes
         ui.taskBlue = MakeText("TaskBlue", Make("BlueTask", canvas).transform);
         ui.taskGreen = MakeText("TaskGreen", Make("GreenTask", canvas).transform);
         star.curText = MakeText("Time", canvas);
-        star.sprites = new[] { Blank<Sprite>("1star"), Blank<Sprite>("2stars"), Blank<Sprite>("3stars") };
+        star.sprites = StarSprites();
         MakeButton("PauseButton", canvas, ui.Pausem);
         var swap = MakeButton("Swap", canvas, ui.Swap);
         ui.SwapImage = swap.gameObject.AddComponent<Image>();
@@ -203,6 +203,8 @@ public static class Scenes
     }
 
     static T Blank<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
+
+    static Sprite[] StarSprites() => new[] { Blank<Sprite>("1star"), Blank<Sprite>("2stars"), Blank<Sprite>("3stars") };
 
     static void SetField(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
