@@ -14,7 +14,7 @@ public static class Scenes
     public static readonly string[] BuildList = new[] { "Loading", "Main" }.Concat(Enumerable.Range(1, 20).Select(n => "_" + n)).ToArray();
 
     // Names of the solid colliders: a contact with one of them is a collision, with any other a trigger.
-    public static readonly string[] Solids = { "Ground", "LadderStep", "Plate3", "Box" };
+    public static readonly string[] Solids = { "Ground", "LadderStep", "Plate3", "Box", "PlayerBlue", "PlayerRed" };
 
     static readonly string[] Hints =
     {

@@ -138,8 +138,10 @@ public class JobTests : GameTest
     {
         ToLevel1();
         Run("leave Ground");
+        UI.curPlayer.transform.position = new Vector2(2, 1);
+        Run("touch PlayerRed");
         UI.curPlayer.transform.position = new Vector2(0, -3);
-        Run("touch Death");
+        Run("leave PlayerRed", "touch Death");
         Assert.Equal("LOSE", Sounds[^1]);
         Assert.Equal("8", TextOf("Countdown"));
         Assert.False(Shown("GiveUp"));

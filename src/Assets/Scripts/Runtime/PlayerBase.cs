@@ -196,7 +196,7 @@ public class PlayerBase : MonoBehaviour
             if (collision.contacts[0].point.y < transform.position.y)
             {
                 isGround = true;
-                if (!isDie)
+                if (!isDie && !collision.gameObject.tag.Contains("Player"))
                 {
                     LastPOS = new Vector2(collision.contacts[0].point.x - faceRight * 0.01f, transform.position.y + 0.01f);
                 }
