@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 public class PropsLamp : MonoBehaviour
 {
     public SpriteRenderer spriteRenderer;
